@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            foreach (RequireComponent r in typeof(T).GetCustomAttributes(typeof(RequireComponent), true))
+            foreach (RequireComponentAttribute r in typeof(T).GetCustomAttributes(typeof(RequireComponentAttribute), true))
                 if (!components.Any(r.requiredComponent.IsInstanceOfType)) Add((Component)Activator.CreateInstance(r.requiredComponent));
             return (T)Add(new T());
         }
@@ -182,10 +182,10 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
+    public class RequireComponentAttribute : Attribute
     {
         public readonly Type requiredComponent;
-        public RequireComponent(Type requiredComponent) => this.requiredComponent = requiredComponent;
+        public RequireComponentAttribute(Type requiredComponent) => this.requiredComponent = requiredComponent;
     }
 
     public static class Input
