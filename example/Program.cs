@@ -8,26 +8,14 @@ GameManager.Instance.CharacterId = 1;
 while (scene.LoadingScreen.activeSelf) Engine.Frame();
 Show("loading screen", $"closed after {Time.time:0.0} s, character 1 shown: {scene.Characters.transform.GetChild(1).gameObject.activeSelf}");
 
-var hairs = scene.Tweezers.Hairs;
-for (int i = 0; i < 3; i++)
-{
-    Layout.Drag(scene.Tweezers, scene.Tweezers.pickerCollider, 40, hairs.transform.GetChild(i).position, Layout.TrayIn);
-    Engine.Run(0.6f);
-    Show("tweezers", $"hairs on the face {Layout.ActiveChildren(hairs)}, on the tray {Layout.ActiveChildren(scene.Tray)}");
-}
+TakeEachToTray(scene.Tweezers, scene.Tweezers.pickerCollider, scene.Tweezers.Hairs, "tweezers", "hairs on the face");
 
 var longHairs = scene.Scissors.Hairs;
 Layout.Drag(scene.Scissors, scene.Scissors.ScissorCollider, 5, longHairs.transform.GetChild(0).position, longHairs.transform.GetChild(1).position);
 Engine.Run(1.6f);
 Show("scissors", $"long hairs left {Layout.ActiveChildren(longHairs)}");
 
-var dirt = scene.EarCleaner.Dirt;
-for (int i = 0; i < 2; i++)
-{
-    Layout.Drag(scene.EarCleaner, scene.EarCleaner.pinCollider, 40, dirt.transform.GetChild(i).position, Layout.TrayIn);
-    Engine.Run(0.6f);
-    Show("ear cleaner", $"dirt in the ears {Layout.ActiveChildren(dirt)}, on the tray {Layout.ActiveChildren(scene.Tray)}");
-}
+TakeEachToTray(scene.EarCleaner, scene.EarCleaner.pinCollider, scene.EarCleaner.Dirt, "ear cleaner", "dirt in the ears");
 
 var spots = scene.Soap.SoapEffect.transform;
 Layout.Drag(scene.Soap, scene.Soap.gameObject, 40, Layout.Face);
@@ -61,6 +49,17 @@ Show("shower", $"mask on {mask.color.a > 0}, balloons {scene.Shower.Baloons.acti
 
 scene.Scene.GetComponent<CleaningScene>().onNextClick();
 Console.WriteLine($"Next: level {Application.loadedLevelName} loaded");
+
+// Tweezers and ear cleaner: each piece from the face to the tray, a line after each.
+void TakeEachToTray(MonoBehaviour tool, GameObject tip, GameObject pieces, string step, string left)
+{
+    for (int i = 0; i < pieces.transform.childCount; i++)
+    {
+        Layout.Drag(tool, tip, 40, pieces.transform.GetChild(i).position, Layout.TrayIn);
+        Engine.Run(0.6f);
+        Show(step, $"{left} {Layout.ActiveChildren(pieces)}, on the tray {Layout.ActiveChildren(scene.Tray)}");
+    }
+}
 
 void Show(string step, string seen) =>
     Console.WriteLine($"{step}: {seen}; in play: {string.Join(", ", scene.Tools.Where(t => t != null && Math.Abs(t.transform.position.x) < 1).Select(t => t.gameObject.name + " at " + t.transform.position))}");
