@@ -42,6 +42,10 @@ public class DragTowel : MonoBehaviour
 
     void OnMouseDrag()
     {
+        if (isCollide)
+        {
+            return;
+        }
         Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
         Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         transform.position = curPosition;

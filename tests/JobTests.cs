@@ -24,6 +24,13 @@ public class JobTests
 
     internal static Vector3 ChildPosition(GameObject parent, int index) => parent.transform.GetChild(index).position;
 
+    // Notes the frames in which the star that a tool shows when its work is done starts playing.
+    internal class Plays : MonoBehaviour
+    {
+        public readonly System.Collections.Generic.List<float> frames = new System.Collections.Generic.List<float>();
+        void OnEnable() => frames.Add(Time.time);
+    }
+
     [Fact]
     public void LoadingBarGrowsToFullInThreeSecondsThenTheScreenHides()
     {
@@ -73,6 +80,7 @@ public class JobTests
     public void TweezersTakeThreeHairsToTheTrayThenTheScissorsSlideIn()
     {
         var tweezers = scene.Tweezers;
+        var star = tweezers.StarParticle.AddComponent<Plays>();
         for (int i = 0; i < 3; i++)
         {
             Layout.Drag(tweezers, tweezers.pickerCollider, 40, ChildPosition(tweezers.Hairs, i), Layout.TrayIn);
@@ -82,6 +90,7 @@ public class JobTests
         Assert.Equal(0, Layout.ActiveChildren(tweezers.Hairs));
         Assert.Equal(new Vector3(0, -4.28f, 0), scene.Scissors.transform.position);
         Assert.True(tweezers == null);
+        Assert.Single(star.frames.Distinct());
     }
 
     [Fact]
@@ -100,6 +109,7 @@ public class JobTests
     public void EarCleanerTakesBothDirtBitsToTheTrayThenTheSoapComesIn()
     {
         var cleaner = scene.EarCleaner;
+        var star = cleaner.StarParticle.AddComponent<Plays>();
         Bring(cleaner);
         for (int i = 0; i < 2; i++)
         {
@@ -110,17 +120,20 @@ public class JobTests
         Assert.Equal(0, Layout.ActiveChildren(cleaner.Dirt));
         Assert.Equal(0, scene.Soap.transform.position.x);
         Assert.True(cleaner == null);
+        Assert.Single(star.frames.Distinct());
     }
 
     [Fact]
     public void SoapLathersAll37SpotsThenTheShowerComesIn()
     {
+        var star = scene.Soap.StarParticle.AddComponent<Plays>();
         Bring(scene.Soap);
         Layout.Drag(scene.Soap, scene.Soap.gameObject, 40, Layout.Face);
         var spots = scene.Soap.SoapEffect.transform;
         Assert.All(Enumerable.Range(0, 37), i => Assert.True(Alpha(spots.GetChild(i).gameObject) >= 1));
         Engine.Run(0.6f);
         Assert.Equal(0, scene.Shower.transform.position.x);
+        Assert.Single(star.frames.Distinct());
     }
 
     [Fact]
@@ -143,12 +156,14 @@ public class JobTests
     public void TowelDriesTheFaceAndFillsTheBarThenThePimpleRemoverComesIn()
     {
         var towel = scene.Towel;
+        var star = towel.StarParticle.AddComponent<Plays>();
         Bring(towel);
         Layout.Drag(towel, towel.gameObject, 220, Layout.Face);
         Engine.Run(0.6f);
         Assert.True(Alpha(towel.ShowerEffect) <= 0);
         Assert.InRange(towel.Pbar.transform.GetChild(0).localScale.y, 0.99f, 1.01f);
         Assert.Equal(new Vector3(-0.7f, -4.01f, 0), scene.PimpleRemover.transform.position);
+        Assert.Single(star.frames.Distinct());
     }
 
     [Fact]
@@ -170,12 +185,14 @@ public class JobTests
     public void BrushPutsTheMaskOnThenTheShowerComesBack()
     {
         var brush = scene.Brush;
+        var star = brush.StarParticle.AddComponent<Plays>();
         Bring(scene.PimpleRemover.Bowl.transform);
         Layout.Drag(brush, brush.Brush, 220, Layout.Face);
         Assert.True(Alpha(brush.FaceMask) >= 1);
         Engine.Run(0.6f);
         Assert.Equal(new Vector3(0, -4.28f, 0), scene.Shower.transform.position);
         Assert.True(brush == null);
+        Assert.Single(star.frames.Distinct());
     }
 
     [Fact]

@@ -50,7 +50,13 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public void SetActive(bool value) => activeSelf = value;
+        // Turning active sends OnEnable, which restarts what the object plays, as a particle effect starts again.
+        public void SetActive(bool value)
+        {
+            bool was = activeInHierarchy;
+            activeSelf = value;
+            if (!was && activeInHierarchy) foreach (var b in components.OfType<MonoBehaviour>().Where(b => b.enabled).ToArray()) Engine.Call(b, "OnEnable");
+        }
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
