@@ -65,7 +65,7 @@ public class DragPimpleRemover : MonoBehaviour
                     iscollide = true;
                     GetComponent<AudioSource>().enabled = true;
                     GetComponent<Animator>().enabled = true;
-                    iTween.MoveTo(gameObject, pimples.transform.GetChild(i).transform.position, 0.2f);
+                    iTween.MoveTo(gameObject, pimples.transform.GetChild(i).position, 0.2f);
                     count = count + 1;
                    
                     StartCoroutine("OpenDrag", pimples.transform.GetChild(i).gameObject);

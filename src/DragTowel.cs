@@ -56,7 +56,7 @@ public class DragTowel : MonoBehaviour
             if (ShowerEffect.GetComponent<tk2dSprite>().color.a > 0)
             {
                 ShowerEffect.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, ShowerEffect.GetComponent<tk2dSprite>().color.a - 0.005f);
-                Pbar.transform.GetChild(0).transform.localScale = new Vector3(1, Pbar.transform.GetChild(0).transform.localScale.y + 0.005f, 1);
+                Pbar.transform.GetChild(0).localScale = new Vector3(1, Pbar.transform.GetChild(0).localScale.y + 0.005f, 1);
             }
             else
             {
